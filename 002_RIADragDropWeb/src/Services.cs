@@ -1,5 +1,5 @@
 using System.ComponentModel.DataAnnotations;
-using System.Data;
+using System.Data.Entity;
 using System.Linq;
 using System.ServiceModel.DomainServices.EntityFramework;
 using System.ServiceModel.DomainServices.Hosting;

@@ -2,9 +2,9 @@ namespace RIADragDrop.Web
 {
     [global::System.ComponentModel.DataAnnotations.MetadataTypeAttribute(typeof(Subscriber.SubscriberMetadata))]
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="TestDragDropModel", Name="Subscriber")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="TestDragDropModel", Name="Subscriber")]
     [global::System.Serializable()]
-    public class Subscriber : global::System.Data.Objects.DataClasses.EntityObject
+    public class Subscriber : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject
     {
         #region Factory Method
     
@@ -25,7 +25,7 @@ namespace RIADragDrop.Web
         #region Primitive Properties
     
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         public global::System.Int32 SubscriberID
         {
             get
@@ -37,7 +37,7 @@ namespace RIADragDrop.Web
                 if (_SubscriberID != value)
                 {
                     ReportPropertyChanging("SubscriberID");
-                    _SubscriberID = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _SubscriberID = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     ReportPropertyChanged("SubscriberID");
                 }
             }
@@ -45,7 +45,7 @@ namespace RIADragDrop.Web
         private global::System.Int32 _SubscriberID;
     
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public global::System.String Name
         {
             get
@@ -55,7 +55,7 @@ namespace RIADragDrop.Web
             set
             {
                 ReportPropertyChanging("Name");
-                _Name = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                _Name = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                 ReportPropertyChanged("Name");
             }
         }

@@ -2,9 +2,9 @@ namespace RIADragDrop.Web
 {
     [global::System.ComponentModel.DataAnnotations.MetadataTypeAttribute(typeof(User.UserMetadata))]
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="TestDragDropModel", Name="User")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="TestDragDropModel", Name="User")]
     [global::System.Serializable()]
-    public class User : global::System.Data.Objects.DataClasses.EntityObject
+    public class User : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject
     {
         #region Factory Method
     
@@ -27,7 +27,7 @@ namespace RIADragDrop.Web
         #region Primitive Properties
     
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         public global::System.Int32 UserID
         {
             get
@@ -39,7 +39,7 @@ namespace RIADragDrop.Web
                 if (_UserID != value)
                 {
                     ReportPropertyChanging("UserID");
-                    _UserID = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _UserID = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     ReportPropertyChanged("UserID");
                 }
             }
@@ -47,7 +47,7 @@ namespace RIADragDrop.Web
         private global::System.Int32 _UserID;
     
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public global::System.String UserName
         {
             get
@@ -57,14 +57,14 @@ namespace RIADragDrop.Web
             set
             {
                 ReportPropertyChanging("UserName");
-                _UserName = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                _UserName = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                 ReportPropertyChanged("UserName");
             }
         }
         private global::System.String _UserName;
     
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         public global::System.Boolean Active
         {
             get
@@ -74,7 +74,7 @@ namespace RIADragDrop.Web
             set
             {
                 ReportPropertyChanging("Active");
-                _Active = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                _Active = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                 ReportPropertyChanged("Active");
             }
         }
