@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 
 namespace RIADragDrop
 {
@@ -17,6 +15,7 @@ namespace RIADragDrop
             this.Startup += this.Application_Startup;
             this.Exit += this.Application_Exit;
             this.UnhandledException += this.Application_UnhandledException;
+            this.ApplicationLifetimeObjects.Add(new WebContext());
 
             InitializeComponent();
         }

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.DragDrop;
 

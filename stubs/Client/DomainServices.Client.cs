@@ -12,6 +12,7 @@ using System.Net;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.ServiceModel.Web;
+using System.Windows;
 
 namespace System.ServiceModel.DomainServices.Client
 {
@@ -358,7 +359,8 @@ namespace System.ServiceModel.DomainServices.Client
     }
 
     /// <summary>
-    /// Calls &lt;service&gt;/&lt;Operation&gt; over HTTP: GET where the contract's Begin method carries
+    /// Calls &lt;service&gt;/&lt;Operation&gt; over HTTP, a relative service address resolved against the
+    /// application's source address: GET where the contract's Begin method carries
     /// [WebGet], else POST. A fault answer becomes an exception with the server's message.
     /// </summary>
     public sealed class WebDomainClient<TContract> : DomainClient where TContract : class
@@ -385,7 +387,8 @@ namespace System.ServiceModel.DomainServices.Client
         {
             Type contract = typeof(TContract);
             Type[] entityTypes = contract.GetMethods().Select(m => m.ReturnType).Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(QueryResult<>)).Select(t => t.GetGenericArguments()[0]).ToArray();
-            WebRequest request = WebRequest.Create(this.ServiceUri + "/" + operation);
+            Uri service = this.ServiceUri.IsAbsoluteUri ? this.ServiceUri : new Uri(Application.Current.Host.Source, this.ServiceUri);
+            WebRequest request = WebRequest.Create(service + "/" + operation);
             if (!contract.GetMethod("Begin" + operation).IsDefined(typeof(WebGetAttribute), false))
             {
                 request.Method = "POST";
