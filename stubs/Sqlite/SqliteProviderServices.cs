@@ -1,7 +1,6 @@
 // Stand-in for the SQL Server provider of Entity Framework: an EF6 provider for Mono.Data.Sqlite that
 // turns the command trees TestDragDropEntities sends into SQLite SQL, values always as parameters.
 using System;
-using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
@@ -64,28 +63,21 @@ namespace Stubs.Sqlite
                 var clauses = insert.SetClauses.Cast<DbSetClause>().ToList();
                 return "INSERT INTO " + table + " (" + string.Join(", ", clauses.Select(c => this.Sql(c.Property))) + ") VALUES ("
                     + string.Join(", ", clauses.Select(c => this.Sql(c.Value))) + ")"
-                    + Returning(insert.Returning, table + " WHERE rowid = last_insert_rowid()");
+                    + "; SELECT " + this.Columns((DbNewInstanceExpression)insert.Returning) + " FROM " + table + " WHERE rowid = last_insert_rowid()";
             }
             var update = tree as DbUpdateCommandTree;
             if (update != null)
             {
-                string where = " WHERE " + this.Sql(update.Predicate);
                 return "UPDATE " + table + " SET " + string.Join(", ", update.SetClauses.Cast<DbSetClause>().Select(c => this.Sql(c.Property) + " = " + this.Sql(c.Value)))
-                    + where + Returning(update.Returning, table + where);
+                    + " WHERE " + this.Sql(update.Predicate);
             }
             return "DELETE FROM " + table + " WHERE " + this.Sql(((DbDeleteCommandTree)tree).Predicate);
         }
 
-        private string Returning(DbExpression returning, string from)
-        {
-            return returning == null ? "" : "; SELECT " + this.Columns((DbNewInstanceExpression)returning) + " FROM " + from;
-        }
-
         private static string Table(DbExpression scan)
         {
-            EntitySetBase set = ((DbScanExpression)scan).Target;
-            MetadataProperty table = set.MetadataProperties.FirstOrDefault(p => p.Name == "Table");
-            return Quote(table != null && table.Value != null ? (string)table.Value : set.Name);
+            var set = (EntitySet)((DbScanExpression)scan).Target;
+            return Quote(set.Table ?? set.Name);
         }
 
         private static string Quote(string name)
@@ -118,14 +110,9 @@ namespace Stubs.Sqlite
                     parameter.Value = ((DbConstantExpression)e).Value;
                     this.command.Parameters.Add(parameter);
                     return parameter.ParameterName;
-                case DbExpressionKind.Null:
-                    return "NULL";
                 case DbExpressionKind.Equals:
                     var comparison = (DbComparisonExpression)e;
                     return "(" + this.Sql(comparison.Left) + " = " + this.Sql(comparison.Right) + ")";
-                case DbExpressionKind.And:
-                    var and = (DbAndExpression)e;
-                    return "(" + this.Sql(and.Left) + " AND " + this.Sql(and.Right) + ")";
                 default:
                     throw new NotSupportedException(e.ExpressionKind.ToString());
             }
