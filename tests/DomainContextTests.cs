@@ -23,7 +23,7 @@ namespace Tests
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, context.Users.Select(u => u.UserName));
             context.Users.Remove(context.Users.First());
             context.SubmitChanges();
-            Assert.Equal(2, context.Users.Count);
+            Assert.Equal(2, context.Users.Count());
             Assert.Equal("Bob,Carol", this.Scalar("SELECT group_concat(UserName) FROM \"User\""));
         }
 

@@ -143,11 +143,6 @@ namespace System.ServiceModel.DomainServices.Client
             this.operations = operations;
         }
 
-        public int Count
-        {
-            get { return this.entities.Count; }
-        }
-
         internal IEnumerable<Entity> Changes
         {
             get { return this.entities.Where(e => e.EntityState != EntityState.Unmodified).Concat(this.removed).ToList(); }
