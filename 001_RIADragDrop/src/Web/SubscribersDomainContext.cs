@@ -50,7 +50,7 @@ namespace RIADragDrop.Web
         public EntityQuery<Subscriber> GetSubscribersQuery()
         {
             this.ValidateMethod("GetSubscribersQuery", null);
-            return ((EntityQuery<Subscriber>)(this.CreateQuery<Subscriber>("GetSubscribers", null, false, true)));
+            return this.CreateQuery<Subscriber>("GetSubscribers", null, false, true);
         }
         
         /// <summary>

@@ -47,7 +47,7 @@ namespace RIADragDrop.Web
         public EntityQuery<User> GetUsersQuery()
         {
             this.ValidateMethod("GetUsersQuery", null);
-            return ((EntityQuery<User>)(this.CreateQuery<User>("GetUsers", null, false, true)));
+            return this.CreateQuery<User>("GetUsers", null, false, true);
         }
         
         /// <summary>
