@@ -68,8 +68,8 @@ namespace RIADragDrop
         public void OnUserDragInfo(object sender, DragDropEventArgs e)
         {
             // DragComplete can also fire on a drag that ended outside the subscriber grid, so the
-            // user may be removed without a subscriber being added.
-            if (e.Options.Status == DragStatus.DragComplete)
+            // user is removed only when the drop reached it.
+            if (e.Options.Status == DragStatus.DragComplete && e.Options.Destination == SubscribersGrid)
             {
                 RadGridView userGrid = sender as RadGridView;
 
